@@ -284,6 +284,17 @@ namespace mbs
         }
 
         /// <summary>
+        /// Copies S into Buffer as a null-terminated byte string, cut to BufferLength - 1 bytes.
+        /// </summary>
+        unsafe private void StringToCharBuffer(String S, sbyte* Buffer, int BufferLength)
+        {
+            byte[] Bytes = System.Text.Encoding.Default.GetBytes(S);
+            int Length = Math.Min(Bytes.Length, BufferLength - 1);
+            System.Runtime.InteropServices.Marshal.Copy(Bytes, 0, (IntPtr)Buffer, Length);
+            Buffer[Length] = 0;
+        }
+
+        /// <summary>
         /// Copies D into a buffer from CBase.operator_new. The buffer belongs to the receiver, who
         /// frees it with CBase.operator_delete.
         /// </summary>
@@ -505,6 +516,36 @@ namespace mbs
             return mbsRESULT.OK;
         }
 
+        /// <summary>
+        /// Puts a species into the scenario from its model: the names of its first behaviorCount
+        /// behaviours, its shore-following depth and its minimum seeding depth.
+        /// </summary>
+        unsafe public mbsRESULT addSpecies(mbsSPECIESMODEL SpeciesModel)
+        {
+            if (null == SpeciesModel) return mbsRESULT.PARAM_HAD_NULLREF_ERROR;
+            int count = SpeciesModel.behaviorCount;
+            if (count < 0) return mbsRESULT.PARAM_INVALID_ERROR;
+            if (count > 0)
+            {
+                if (null == SpeciesModel.behavior) return mbsRESULT.PARAM_HAD_NULLREF_ERROR;
+                if (SpeciesModel.behavior.Length < count) return mbsRESULT.BUFFERLENGTH_INADEQUATE_ERROR;
+            }
+
+            uint BehaviorNameBufferSize;
+            if (UInt32.MaxValue / (uint)sizeof(BEHAVIOR_NAME) >= (uint)count) BehaviorNameBufferSize = (uint)count * (uint)sizeof(BEHAVIOR_NAME);
+            else BehaviorNameBufferSize = UInt32.MaxValue;
+
+            BEHAVIOR_NAME* BehaviorNames = (BEHAVIOR_NAME*)CBase.operator_new(BehaviorNameBufferSize);
+            if (null == BehaviorNames) return mbsRESULT.MEMALLOC_ERROR;
+            for (int i = 0; i < count; i++)
+            {
+                StringToCharBuffer(SpeciesModel.behavior[i].szName ?? "", (sbyte*)(BehaviorNames + i), BEHAVIOR_NAME.SIZE);
+            }
+            m_sce->addSpecies(BehaviorNames, count, SpeciesModel.shoreFollowDepth, SpeciesModel.minSeedDepth);
+            CBase.operator_delete(BehaviorNames);
+            return mbsRESULT.OK;
+        }
+
         unsafe public mbsRESULT deleteSpecies(int Index)
         {
             // The range is checked here so that the native deleteSpecies never receives an
@@ -606,6 +647,24 @@ namespace mbs
             return m_sce->getPodMemberCount(SpeciesIndex, PodIndex);
         }
 
+        /// <summary>
+        /// Adds a pod of NumAnimats members, at the first NumAnimats entries of Position, to the
+        /// species.
+        /// </summary>
+        unsafe public mbsRESULT addPod(int SpeciesIndex, mbsPODLEADERTYPE LeaderType, double FocalDistance, int NumAnimats, mbsPosition[] Position)
+        {
+            LATLONDEPTH* InitialCond;
+            mbsRESULT res = ValidSpeciesIndex(SpeciesIndex);
+            if (mbsRESULT.OK != res) return res;
+            res = PositionArrayToInitialConditionStruct(&InitialCond, NumAnimats, Position);
+            if (mbsRESULT.OK != res) return res;
+
+            PODTYPE PType = LeaderType == mbsPODLEADERTYPE.ANIMAT ? PODTYPE.pt_ANIMAT : PODTYPE.pt_FOCALPOINT;
+            m_sce->addPod(SpeciesIndex, PType, FocalDistance, NumAnimats, InitialCond);
+            CBase.operator_delete(InitialCond);
+            return mbsRESULT.OK;
+        }
+
         public mbsRESULT addPod(int SpeciesIndex)
         {
 	        // The default pod is animat-led with focal distance 0.0, and the last two arguments
@@ -701,6 +760,23 @@ namespace mbs
         {
             if (SpeciesIndex < 0 || SpeciesIndex >= m_sce->getSpeciesCount()) return mbsRESULT.INVALID_SPECIES_INDEX_ERROR;
             m_sce->deleteIndividuals(SpeciesIndex);
+            return mbsRESULT.OK;
+        }
+
+        /// <summary>
+        /// Adds NumAnimats individuals to the species at the latitudes and longitudes of the first
+        /// NumAnimats entries of Position. Individuals start at depth 0.
+        /// </summary>
+        unsafe public mbsRESULT addIndividuals(int SpeciesIndex, int NumAnimats, mbsPosition[] Position)
+        {
+            LATLON* InitialCond;
+            mbsRESULT res = ValidSpeciesIndex(SpeciesIndex);
+            if (mbsRESULT.OK != res) return res;
+            res = PositionArrayToInitialConditionStruct(&InitialCond, NumAnimats, Position);
+            if (mbsRESULT.OK != res) return res;
+
+            m_sce->addIndividuals(SpeciesIndex, NumAnimats, InitialCond);
+            CBase.operator_delete(InitialCond);
             return mbsRESULT.OK;
         }
 

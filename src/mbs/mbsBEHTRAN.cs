@@ -1,0 +1,9 @@
+namespace mbs
+{
+    /// <summary>
+    /// A behaviour transition of a species model.
+    /// </summary>
+    public struct mbsBEHTRAN
+    {
+    }
+}
