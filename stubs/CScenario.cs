@@ -161,6 +161,20 @@ internal unsafe struct CScenario
         return RESLT.r_OK;
     }
 
+    static void Fill(IEnumerable<Animat> Animats, LATLONDEPTH* Coord)
+    {
+        foreach (Animat a in Animats) *Coord++ = new LATLONDEPTH { lat = a.lat, lon = a.lon, depth = a.depth };
+    }
+
+    public void getAnimatCoordinates(int SpeciesIndex, LATLONDEPTH* Coord) { Fill(Sp[SpeciesIndex].Animats, Coord); }
+    public void getPodCoordinates(int SpeciesIndex, int PodIndex, LATLONDEPTH* Coord) { Fill(Sp[SpeciesIndex].pods[PodIndex].members, Coord); }
+    public void getIndividualCoordinates(int SpeciesIndex, LATLONDEPTH* Coord) { Fill(Sp[SpeciesIndex].individuals, Coord); }
+
+    public void getPodMemberCoordinate(int SpeciesIndex, int PodIndex, int Index, LATLONDEPTH* Coord)
+    {
+        Fill(new[] { Sp[SpeciesIndex].pods[PodIndex].members[Index] }, Coord);
+    }
+
     // Environment
 
     public double setBathyConstant(double Depth)

@@ -151,6 +151,26 @@ namespace mbs
             return mbsRESULT.OK;
         }
 
+        unsafe private delegate void CoordFiller(LATLONDEPTH* C);
+
+        /// <summary>
+        /// Gets a native buffer of NumAnimats coordinates, has Fill fill it, copies it into P as
+        /// CoordStructToPositionArray does and frees it.
+        /// </summary>
+        unsafe private mbsRESULT GetCoordinates(int NumAnimats, CoordFiller Fill, mbsPosition[] P)
+        {
+            uint CoordBufferSize;
+            if (UInt32.MaxValue / (uint)sizeof(LATLONDEPTH) >= (uint)NumAnimats) CoordBufferSize = (uint)NumAnimats * (uint)sizeof(LATLONDEPTH);
+            else CoordBufferSize = UInt32.MaxValue;
+
+            LATLONDEPTH* Coord = (LATLONDEPTH*)CBase.operator_new(CoordBufferSize);
+            if (null == Coord) return mbsRESULT.MEMALLOC_ERROR;
+            Fill(Coord);
+            mbsRESULT res = CoordStructToPositionArray(Coord, NumAnimats, P);
+            CBase.operator_delete(Coord);
+            return res;
+        }
+
         /// <summary>
         /// Builds a native LATLONDEPTH array from P and hands it back through IC. The buffer comes
         /// from CBase.operator_new, so whoever receives *IC has to release it with
@@ -566,9 +586,11 @@ namespace mbs
             return m_sce->getSpeciesCount();
         }
 
-        public mbsRESULT GetAnimatCoordinates(int SpeciesIndex, mbsPosition[] Position)
+        unsafe public mbsRESULT GetAnimatCoordinates(int SpeciesIndex, mbsPosition[] Position)
         {
-            return mbsRESULT.OK;
+            mbsRESULT res = ValidSpeciesIndex(SpeciesIndex);
+            if (mbsRESULT.OK != res) return res;
+            return GetCoordinates(m_sce->getAnimatCount(SpeciesIndex), C => m_sce->getAnimatCoordinates(SpeciesIndex, C), Position);
         }
 
         unsafe public int getAnimatCount(int SpeciesIndex)
@@ -590,6 +612,8 @@ namespace mbs
             // Both native buffers are sized from the current animat count, and the same overflow
             // clamp is applied to each.
             int Count = m_sce->getAnimatCount();
+            if (null == Position) return mbsRESULT.PARAM_HAD_NULLREF_ERROR;
+            if (Position.Length < Count) return mbsRESULT.BUFFERLENGTH_INADEQUATE_ERROR;
             uint LLCount;
             if (UInt32.MaxValue / (uint)sizeof(LATLON) >= (uint)Count) LLCount = (uint)Count * (uint)sizeof(LATLON);
             else LLCount = UInt32.MaxValue;
@@ -613,6 +637,10 @@ namespace mbs
                 res = (mbsRESULT)m_sce->getCurrentAnimatCoordinates(Count, LLArray);
                 if (mbsRESULT.OK == res)
                     res = (mbsRESULT)m_sce->getCurrentAnimatDepths(Count, Depth);
+                for (int i = 0; mbsRESULT.OK == res && i < Count; i++)
+                {
+                    Position[i].latitude = LLArray[i].lat; Position[i].longitude = LLArray[i].lon; Position[i].depth = Depth[i];
+                }
                 CBase.operator_delete(Depth);
             }
             CBase.operator_delete(LLArray);
@@ -695,13 +723,30 @@ namespace mbs
             return mbsRESULT.OK;
         }
 
-        public mbsRESULT getPodCurrentCoordinates(int SpeciesIndex, int PodIndex, mbsPosition[] Position)
+        unsafe public mbsRESULT getPodCurrentCoordinates(int SpeciesIndex, int PodIndex, mbsPosition[] Position)
          {
-            return mbsRESULT.OK;
+            mbsRESULT res = ValidPodIndex(SpeciesIndex, PodIndex);
+            if (mbsRESULT.OK != res) return res;
+            return GetCoordinates(m_sce->getPodMemberCount(SpeciesIndex, PodIndex), C => m_sce->getPodCoordinates(SpeciesIndex, PodIndex, C), Position);
         }
 
-        public mbsRESULT getPodMemberCoordinate(int SpeciesIndex, int PodIndex, int PodMemberIndex, System.ValueType Position)
+        /// <summary>
+        /// Position is the caller's boxed mbsPosition, and the member's position is written into
+        /// that box.
+        /// </summary>
+        unsafe public mbsRESULT getPodMemberCoordinate(int SpeciesIndex, int PodIndex, int PodMemberIndex, System.ValueType Position)
         {
+            mbsRESULT res = ValidPodAnimatIndex(SpeciesIndex, PodIndex, PodMemberIndex);
+            if (mbsRESULT.OK != res) return res;
+            if (null == Position) return mbsRESULT.PARAM_HAD_NULLREF_ERROR;
+
+            mbsPosition[] P = new mbsPosition[1];
+            res = GetCoordinates(1, C => m_sce->getPodMemberCoordinate(SpeciesIndex, PodIndex, PodMemberIndex, C), P);
+            if (mbsRESULT.OK != res) return res;
+            foreach (System.Reflection.FieldInfo Field in typeof(mbsPosition).GetFields())
+            {
+                Field.SetValue(Position, Field.GetValue(P[0]));
+            }
             return mbsRESULT.OK;
         }
 
@@ -723,7 +768,9 @@ namespace mbs
             // The indices are validated before the null check, so an index error is reported ahead
             // of a null Type.
             if (null == Type) return mbsRESULT.PARAM_HAD_NULLREF_ERROR;
-            m_sce->getPodLeaderType(SpeciesIndex, PodIndex);
+            // Type is the caller's boxed mbsPODLEADERTYPE, and the answer is written into that box.
+            mbsPODLEADERTYPE LeaderType = m_sce->getPodLeaderType(SpeciesIndex, PodIndex) == PODTYPE.pt_ANIMAT ? mbsPODLEADERTYPE.ANIMAT : mbsPODLEADERTYPE.FOCALPOINT;
+            typeof(mbsPODLEADERTYPE).GetField("value__").SetValue(Type, (int)LeaderType);
             return mbsRESULT.OK;
         }
 
@@ -788,9 +835,11 @@ namespace mbs
             return mbsRESULT.OK;
         }
 
-        public mbsRESULT getIndividualCoordinates(int SpeciesIndex, mbsPosition[] Position)
+        unsafe public mbsRESULT getIndividualCoordinates(int SpeciesIndex, mbsPosition[] Position)
         {
-            return mbsRESULT.OK;
+            mbsRESULT res = ValidSpeciesIndex(SpeciesIndex);
+            if (mbsRESULT.OK != res) return res;
+            return GetCoordinates(m_sce->getIndividualCount(SpeciesIndex), C => m_sce->getIndividualCoordinates(SpeciesIndex, C), Position);
         }
 
         /// <summary>
