@@ -347,6 +347,23 @@ namespace mbs
             return mbsRESULT.OK;
         }
 
+        /// <summary>
+        /// Opens a binary output file for the BinFile* methods.
+        /// </summary>
+        unsafe public mbsRESULT BinFileOpen(String FileName)
+        {
+            if (null == FileName) return mbsRESULT.PARAM_HAD_NULLREF_ERROR;
+
+            uint FileNameBufferSize = (uint)System.Text.Encoding.Default.GetByteCount(FileName) + 1;
+            sbyte* szFileName = (sbyte*)CBase.operator_new(FileNameBufferSize);
+            if (null == szFileName) return mbsRESULT.MEMALLOC_ERROR;
+            StringToCharBuffer(FileName, szFileName, (int)FileNameBufferSize);
+
+            RESLT ret_val = m_binOutReader->BinFileOpen(szFileName);
+            CBase.operator_delete(szFileName);
+            return SimpleMbsResult(ret_val);
+        }
+
         unsafe public void BinFileClose()
         {
             m_binOutReader->BinFileClose();
@@ -503,10 +520,27 @@ namespace mbs
 
 
 
+        /// <summary>
+        /// Takes the source position and one acoustic exposure per animat. AcousticExposureArray
+        /// may be longer than the animat count but never shorter.
+        /// </summary>
         unsafe public mbsRESULT setAnimatAcousticExposure(double SourceLat, double SourceLon, double[] AcousticExposureArray)
         {
-            m_sce->getAnimatCount();
-            return mbsRESULT.FILEFORMAT_ERROR;
+            if (AcousticExposureArray.Length < m_sce->getAnimatCount())
+            {
+                return mbsRESULT.BUFFERLENGTH_INADEQUATE_ERROR;
+            }
+
+            double * ExposurePtr = this.DoubleArrayToDoubleBuffer(AcousticExposureArray);
+            if (null == ExposurePtr)
+            {
+                return mbsRESULT.MEMALLOC_ERROR;
+            }
+
+            m_sce->setAcousticExposure(SourceLat, SourceLon, ExposurePtr);
+            CBase.operator_delete(ExposurePtr);
+
+            return mbsRESULT.OK;
         }
 
         /// <summary>
