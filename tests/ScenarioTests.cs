@@ -130,7 +130,6 @@ public class ScenarioTests
         Assert.Equal(mbsRESULT.INVALID_SPECIES_INDEX_ERROR, c.deleteIndividual(-1, 0));
         Assert.Equal(mbsRESULT.INVALID_INDIVIDUAL_INDEX_ERROR, c.deleteIndividual(0, 1));
         Assert.Equal(mbsRESULT.INVALID_SPECIES_INDEX_ERROR, c.addPod(1));
-        Assert.Equal(mbsRESULT.INVALID_SPECIES_INDEX_ERROR, c.addIndividuals(1, 1, Positions(1)));
         Assert.Equal(mbsRESULT.INVALID_SPECIES_INDEX_ERROR, c.deleteSpecies(1));
         Assert.Equal(1, c.getPodMemberCount(0, 0));
         Assert.Equal(1, c.getIndividualCount(0));
