@@ -162,6 +162,7 @@ public class ScenarioTests
 
         c.addSpecies(Model(0, "Travel"));
         Assert.Equal("", c.GetBehaviorName(0, 1));
+        Assert.Equal("", c.GetBehaviorName(0, -1));
         Assert.Equal("", c.GetBehaviorName(1, 0));
         Assert.Equal(-1, c.getNumberOfBehaviorsModeledInSpecies(1));
     }

@@ -891,7 +891,7 @@ namespace mbs
                                         (int)m_sce->getNumberOfBehaviorsModeledInSpecies(SpeciesIndex);
             // A count of 0 makes every Index invalid, so an empty string is returned before
             // anything is allocated.
-            if (Index >= count)
+            if ((Index < 0) || (Index >= count))
             {
                 return "";
             }
