@@ -24,7 +24,7 @@ internal static unsafe class Module1
         lock (heap) return (byte*)heap[*(int*)S];
     }
 
-    public static void oh(StringBuffer* Target, StringBuffer* Source, uint Pos, uint Count)
+    public static void assign(StringBuffer* Target, StringBuffer* Source, uint Pos, uint Count)
     {
         uint size = *(uint*)((byte*)Source + 16);
         if (Pos > size) throw new ArgumentOutOfRangeException("Pos");

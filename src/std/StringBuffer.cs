@@ -23,7 +23,7 @@ namespace std
             *(int*)((IntPtr)target + 20) = 15;
             *(int*)((IntPtr)target + 16) = 0;
             *(sbyte*)target = 0;
-            Module1.oh(target, source, 0u, uint.MaxValue);
+            Module1.assign(target, source, 0u, uint.MaxValue);
         }
 
         [SpecialName]
