@@ -196,14 +196,14 @@ namespace mbs
                 if (P.Length < NumAnimats) return mbsRESULT.BUFFERLENGTH_INADEQUATE_ERROR;
             }
 
-            uint NumAnimatCount;
+            uint InitialCondBufferSize;
             // If count times element size would overflow a uint, the request is clamped to
             // UInt32.MaxValue. A wrapped product would ask for a small buffer that the loop then
             // overruns; the clamped request is expected to fail and return MEMALLOC_ERROR instead.
-            if (UInt32.MaxValue / (uint)sizeof(LATLONDEPTH) >= (uint)NumAnimats) NumAnimatCount = (uint)NumAnimats * (uint)sizeof(LATLONDEPTH);
-            else NumAnimatCount = UInt32.MaxValue; 
+            if (UInt32.MaxValue / (uint)sizeof(LATLONDEPTH) >= (uint)NumAnimats) InitialCondBufferSize = (uint)NumAnimats * (uint)sizeof(LATLONDEPTH);
+            else InitialCondBufferSize = UInt32.MaxValue; 
 
-            LATLONDEPTH* ICtmp = (LATLONDEPTH*)CBase.operator_new(NumAnimatCount);
+            LATLONDEPTH* ICtmp = (LATLONDEPTH*)CBase.operator_new(InitialCondBufferSize);
             if (null == ICtmp)
             {
                 return mbsRESULT.MEMALLOC_ERROR;
@@ -248,11 +248,11 @@ namespace mbs
                 if (P.Length < NumAnimats) return mbsRESULT.BUFFERLENGTH_INADEQUATE_ERROR;
             }
 
-            uint NumAnimatCount;
-            if (UInt32.MaxValue / (uint)sizeof(LATLON) >= (uint)NumAnimats) NumAnimatCount = (uint)NumAnimats * (uint)sizeof(LATLON);
-            else NumAnimatCount = UInt32.MaxValue;
+            uint InitialCondBufferSize;
+            if (UInt32.MaxValue / (uint)sizeof(LATLON) >= (uint)NumAnimats) InitialCondBufferSize = (uint)NumAnimats * (uint)sizeof(LATLON);
+            else InitialCondBufferSize = UInt32.MaxValue;
 
-            LATLON* ICtmp = (LATLON*)CBase.operator_new(NumAnimatCount);
+            LATLON* ICtmp = (LATLON*)CBase.operator_new(InitialCondBufferSize);
             if (null == ICtmp)
             {
                 return mbsRESULT.MEMALLOC_ERROR;
@@ -648,16 +648,16 @@ namespace mbs
             int Count = m_sce->getAnimatCount();
             if (null == Position) return mbsRESULT.PARAM_HAD_NULLREF_ERROR;
             if (Position.Length < Count) return mbsRESULT.BUFFERLENGTH_INADEQUATE_ERROR;
-            uint LLCount;
-            if (UInt32.MaxValue / (uint)sizeof(LATLON) >= (uint)Count) LLCount = (uint)Count * (uint)sizeof(LATLON);
-            else LLCount = UInt32.MaxValue;
-            LATLON* LLArray = (LATLON*)CBase.operator_new(LLCount);
+            uint LLBufferSize;
+            if (UInt32.MaxValue / (uint)sizeof(LATLON) >= (uint)Count) LLBufferSize = (uint)Count * (uint)sizeof(LATLON);
+            else LLBufferSize = UInt32.MaxValue;
+            LATLON* LLArray = (LATLON*)CBase.operator_new(LLBufferSize);
             if (null == LLArray) return mbsRESULT.MEMALLOC_ERROR;
 
-            uint DepthBufferCount;
-            if (UInt32.MaxValue / (uint)sizeof(double) >= (uint)Count) DepthBufferCount = (uint)Count * (uint)sizeof(double);
-            else DepthBufferCount = UInt32.MaxValue;
-            double* Depth = (double*)CBase.operator_new(DepthBufferCount);
+            uint DepthBufferSize;
+            if (UInt32.MaxValue / (uint)sizeof(double) >= (uint)Count) DepthBufferSize = (uint)Count * (uint)sizeof(double);
+            else DepthBufferSize = UInt32.MaxValue;
+            double* Depth = (double*)CBase.operator_new(DepthBufferSize);
 
             if (null == Depth)
             {
