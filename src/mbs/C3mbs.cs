@@ -422,7 +422,7 @@ namespace mbs
             // Each native record takes 88 bytes, so 10 requested states need 880 bytes. The
             // product is clamped to UInt32.MaxValue when it would overflow, so the allocation
             // fails instead of wrapping.
-            if (UInt32.MaxValue / 88 >= (uint)pAnimatStateBuffer.Length) AnimatStateBufferSize = (uint)pAnimatStateBuffer.Length * 88;
+            if (UInt32.MaxValue / (uint)sizeof(ANIMATSTATE_FILEOUT) >= (uint)pAnimatStateBuffer.Length) AnimatStateBufferSize = (uint)pAnimatStateBuffer.Length * (uint)sizeof(ANIMATSTATE_FILEOUT);
             else AnimatStateBufferSize = UInt32.MaxValue;
 
             ANIMATSTATE_FILEOUT * TempAnimatStateBuffer = (ANIMATSTATE_FILEOUT *)CBase.operator_new(AnimatStateBufferSize);
